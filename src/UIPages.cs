@@ -1,0 +1,4 @@
+public enum UIPages
+{
+    Map, Garage, BuyBooster, InGame, DailyBonus
+}
