@@ -212,7 +212,6 @@ public class GameTests
         Assert.True(Shown("InGamePage") && Shown("ForestWorld"));
         Assert.False(Shown("GaragePage") || Shown("TopBar"));
         Assert.Equal(3, Play.player.GetComponent<PlayerDynamics>().carId);
-        Assert.Equal("Player", GameObject.FindGameObjectWithTag("Player").tag);
         Assert.Same(Play.player, GameObject.FindGameObjectWithTag("Player"));
         Assert.Equal("ResetCamera", CameraState);
         Assert.Equal("3", Garage.StartGameCounter.GetComponent<Text>().text);
