@@ -112,8 +112,7 @@ public class UIGaragePage : MonoBehaviour {
         // with car ID i.
         for (int i = 0; i < GameSetup.Instance.GameCars.Length; i++)
         {
-            GameSetup.CarData dataNow = GameSetup.Instance.GameCars[i];
-            GameObject tempCarPreview = (GameObject)Instantiate(dataNow.garagePreview, parentCarPreview);
+            GameObject tempCarPreview = Instantiate(GameSetup.Instance.GameCars[i].garagePreview, parentCarPreview);
             tempCarPreview.transform.localPosition = Vector2.zero;
             carPreview.Add(tempCarPreview);
         }
@@ -563,9 +562,7 @@ public class UIGaragePage : MonoBehaviour {
     public PlayerDataPersistant.PlayerData GetCarData(int j)
     {
         int i = j - 1;
-        PlayerDataPersistant.PlayerData metadata = new PlayerDataPersistant.PlayerData(accValues[i], maxSpeed[i], resistance[i],nitroSpeed[i], carCost[i], false);
-
-        return metadata;
+        return new PlayerDataPersistant.PlayerData(accValues[i], maxSpeed[i], resistance[i],nitroSpeed[i], carCost[i], false);
     }
 
 
