@@ -459,9 +459,8 @@ public class UIGaragePage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlocks car IDs 1 to 4 when the coins stored in PlayerPrefs cover carCost. The coin amount
-    /// taken away is written out separately in each branch, and the balance is kept both in
-    /// PlayerPrefs and in PlayerDataPersistant.
+    /// Unlocks car IDs 1 to 4 when the coins stored in PlayerPrefs cover carCost. The balance is
+    /// kept both in PlayerPrefs and in PlayerDataPersistant.
     /// </summary>
     public void Buy_Animal()
     {
@@ -473,8 +472,8 @@ public class UIGaragePage : MonoBehaviour {
                 PlayerPrefs.SetInt("Car02", 1);
                 purchaseBtn.gameObject.SetActive(false);
                 playBtn.gameObject.SetActive(true);
-                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - 3000;
-                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 3000);
+                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - carCost[1];
+                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - carCost[1]);
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
                 TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -494,13 +493,13 @@ public class UIGaragePage : MonoBehaviour {
                 PlayerPrefs.SetInt("Car03", 1);
                 purchaseBtn.gameObject.SetActive(false);
                 playBtn.gameObject.SetActive(true);
-                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 5000);
+                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - carCost[2]);
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
                 TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
                 Singleton<UIManager>.Instance.topBar.UpdateData();
 
-                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - 5000;
+                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - carCost[2];
             }
             else
             {
@@ -517,8 +516,8 @@ public class UIGaragePage : MonoBehaviour {
                 purchaseBtn.gameObject.SetActive(false);
                 playBtn.gameObject.SetActive(true);
 
-                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - 7000;
-                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 7000);
+                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - carCost[3];
+                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - carCost[3]);
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
                 TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
@@ -539,8 +538,8 @@ public class UIGaragePage : MonoBehaviour {
                 purchaseBtn.gameObject.SetActive(false);
                 playBtn.gameObject.SetActive(true);
 
-                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - 10000;
-                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 10000);
+                PlayerDataPersistant.Instance.Coins = PlayerDataPersistant.Instance.Coins - carCost[4];
+                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - carCost[4]);
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.Coins.ToString();
                 TopBar.Instance.coinsText.text = PlayerPrefs.GetInt("coins").ToString();
                 TopBar.Instance.coinsText.text = PlayerDataPersistant.Instance.coins.ToString();
