@@ -379,7 +379,7 @@ public class UIGaragePage : MonoBehaviour {
         priceTxt.text = carCost[CurrCarID].ToString();
         Singleton<SoundsMan>.Instance.PlaySFX(SoundsMan.SFXType.Click);
 
-        PlayerDataPersistant.PlayerData metadata = PlayerDataPersistant.Instance.GetPlayerData(GameSetup.Instance.GameCars[CurrCarID].car.GetComponent<PlayerDynamics>().carId);
+        PlayerDataPersistant.Instance.GetPlayerData(GameSetup.Instance.GameCars[CurrCarID].car.GetComponent<PlayerDynamics>().carId);
     }
 
     /// <summary>
